@@ -15,8 +15,6 @@ using FTOptix.Recipe;
 /// Runtime logic tied to the project lifecycle: Start runs when the project starts, Stop when it
 /// stops.
 /// </summary>
-public class ServoWatchdog : BaseNetLogic
+public partial class ServoWatchdog : BaseNetLogic
 {
-    public override void Start() { }
-    public override void Stop() { }
 }

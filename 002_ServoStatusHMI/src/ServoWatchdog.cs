@@ -15,7 +15,7 @@ using OpcUa = UAManagedCore.OpcUa;
 /// <summary>
 /// Runs every 500 ms and publishes CommAlive, HeartbeatAge and per-axis DataOK and StatusCode.
 /// </summary>
-public class ServoWatchdog : BaseNetLogic
+public partial class ServoWatchdog : BaseNetLogic
 {
     private const int CycleMs = 500;
     private const int TimeoutMs = 3000;

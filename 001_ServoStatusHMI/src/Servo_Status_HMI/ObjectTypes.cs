@@ -18,12 +18,10 @@ namespace Servo_Status_HMI
     /// <summary>
     /// Identifiers for the project's main window and per-drive status card types.
     /// </summary>
-    public static class ObjectTypes
+    public static partial class ObjectTypes
     {
         /// <summary>
         /// Readonly, so these can only be assigned during static initialization.
         /// </summary>
-        public static readonly NodeId MainWindow;
-        public static readonly NodeId ServoCard;
     }
 }

@@ -6,7 +6,7 @@ namespace Servo_Status_HMI
     /// <summary>
     /// Node ids for the project types; each Guid must match its MapType attribute.
     /// </summary>
-    public static class ObjectTypes
+    public static partial class ObjectTypes
     {
         private static readonly int namespaceIndex = NamespaceMapProvider.GetNamespaceIndex("Servo_Status_HMI");
         public static readonly NodeId MainWindow = new NodeId(namespaceIndex, new Guid("01a7e8933afd7c95fe894b0859308138"));

@@ -57,11 +57,11 @@ public class ServoWatchdogTests : IDisposable
     public void MissingHeartbeatLogsAnErrorAndStartsNoTask()
     {
         watchdog.LogicObject.GetVariable("HeartbeatTag").Value = new NodeId(0, Guid.NewGuid());
+        Project.Current.GetVariable("Model/Servo_HMI/CommAlive").Value = true;
         watchdog.Start();
-        Program.Scan("1 1100 1100 1100");
         Wait(2);
         Assert.Contains("HeartbeatTag", log.ToString());
-        Assert.Equal("CommAlive=False HeartbeatAge=0 " + NoData, Program.Status());
+        Assert.Equal("CommAlive=True HeartbeatAge=0 " + NoData, Program.Status());
     }
 
     [Fact]

@@ -75,7 +75,7 @@ public partial class ServoWatchdog : BaseNetLogic
         try
         {
             int hb = (int)heartbeat.Value;
-            DateTime now = DateTime.Now;
+            DateTime now = DateTime.UtcNow;
 
             // A counter that never moves after startup never sets lastChange, so comm stays false.
             if (firstRead)

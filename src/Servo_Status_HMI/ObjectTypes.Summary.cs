@@ -20,8 +20,5 @@ namespace Servo_Status_HMI
     /// </summary>
     public static partial class ObjectTypes
     {
-        /// <summary>
-        /// Readonly, so these can only be assigned during static initialization.
-        /// </summary>
     }
 }
